@@ -11,4 +11,11 @@ public class Fuel_Item : MonoBehaviour
 		if(OperationResetGameLogic.CheckFuelCollected (FuelIndex))
 			Destroy(this.gameObject);
 	}
+
+	// Sent by HoldObject when the gripper takes this barrel.
+	void OnGrabbed()
+	{
+		FindObjectOfType<OperationResetGameLogic>().DisplayFuelItemInstructions();
+		FindObjectOfType<MessageCenterOPRST>().BroadCastMessage_OPRST(MessageCenterOPRST.MessageID.MSG_PICKED_UP_FUEL, "");
+	}
 }

@@ -600,7 +600,7 @@ public class GameUI : MonoBehaviour
 	   	   EVENT_InstantMessage_Recieved(Packet.Content);
 	   }
 	   
-	   if(Packet.MessageType == MessageCenterOPRST.MessageID.MSG_UNLOCKED_ZONE)
+	   if(Packet.MessageType == MessageCenterOPRST.MessageID.MSG_ZONE_UNLOCKED)
 	   {
 		   myAudioManager.PlaySound(AudioManager.MessageID.PLAY_SOUND_CHARGECUBE, false, 1.0f);
 	   	   EVENT_AchievementMessage_Recieved(0);

@@ -19,6 +19,7 @@ public class Item_Charge : RobotCollisionBehaviour {
 		if (IsRobotCollision(c.collider) && !OperationResetGameLogic.IsCharged)
         {
             OperationResetGameLogic.SetChargeCubeCollected(zone);
+            FindObjectOfType<OperationResetGameLogic>().DisplayChargeItemInstructions();
             Destroy(this.gameObject);
         }
     }

@@ -508,8 +508,7 @@ public class MainGUI : MonoBehaviour {
     #region launch pdf
     void LaunchPDF(string pdf_name)
     {
-        // Backslash path, so this layout assumes Windows separators.
-        Application.OpenURL(BASE_DIR + @"\OperationResetDocs\" + pdf_name);
+        Application.OpenURL(Path.Combine(BASE_DIR, "OperationResetDocs", pdf_name));
     }
     #endregion
 

@@ -67,6 +67,7 @@ public class OperationResetGameLogic : MonoBehaviour
         // Progress saved in earlier sessions can earn meta badges as soon as the scene starts.
         CheckMetaBadges();
         ((ILocalSession)Session.current).RecheckMetaAchievements();
+        Invoke("DisplayInitialMessage", 1.0f);
     }
 
     void OnDestroy()
@@ -92,6 +93,7 @@ public class OperationResetGameLogic : MonoBehaviour
 	public static void SetFuelCollected(int FuelIndex)
 	{
 		Session.current.SendAchievements(new AchievementRef("RVW-ORST-1-FUEL-" + FuelIndex));
+		FindObjectOfType<MessageCenterOPRST>().BroadCastMessage_OPRST(MessageCenterOPRST.MessageID.MSG_FUEL_DELIVERED, GetFuelCollectedCount().ToString());
 	}
 
 	public static int GetFuelCollectedCount()

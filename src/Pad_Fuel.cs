@@ -65,6 +65,7 @@ public class Pad_Fuel : RobotCollisionBehaviour
 		myAudioManager.StopSoundWithFade();
 				
 		OperationResetGameLogic.SetFuelCollected(FuelIndexCollected);
+		gamelogic.DisplayFuelPadMessage();
 		iTween.PunchScale (fuelPlaced,iTween.Hash("amount",punchamount,"time",time));
 		iTween.FadeTo(fuelPlaced,iTween.Hash("alpha",0,"time",2,"easetype",iTween.EaseType.linear,"onComplete","destroy"));
 		// This runs in the same call as the punch and fade tweens, so the object is removed before

@@ -61,6 +61,7 @@ public class PickupTheCrystal : RobotCollisionBehaviour
 			if(UnityExtensions.FindInChildren(currentRobot,"Vacuum").GetComponent<AnimationJoint>().IsMoving)
 			{
 				OperationResetGameLogic.SetCrystalCollected (CrystalIndex);
+				OPRGameLogic.DisplayCrystalInstructions();
 				// Writes the field directly rather than the property, so the object is not
 				// destroyed before the shrink animation plays.
 				blnIsCollected = true;

@@ -90,6 +90,10 @@ public class RBC : MonoBehaviour
 			}
 		}
 		
+        // The level falls back to Operation Reset first, as a start point is looked up in it.
+        if (LevelInfo.current == null)
+            LevelInfo.current = ProductInfo.current.levels.Lookup("Operation Reset");
+
         // A starting-point switch replaces the session with a guest session, grants all of the
         // level's achievements and loads the scene directly.
         if (startPoint != null)
@@ -100,12 +104,9 @@ public class RBC : MonoBehaviour
             databaseSkipRequested = true;
         }
 
-        // Falls back to Mammal Bot and Operation Reset when no switch chose them.
+        // Falls back to Mammal Bot when no switch chose one.
         if (RobotInfo.current.name == null)
             RobotInfo.current = RobotInfo.List.Lookup("Mammal Bot");
-
-        if (LevelInfo.current == null)
-            LevelInfo.current = ProductInfo.current.levels.Lookup("Operation Reset");
 
         if (databaseSkipRequested && RobotInfo.current.name != null)
             LevelInfo.current.scene.Load();

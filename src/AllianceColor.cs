@@ -1,0 +1,6 @@
+public enum AllianceColor
+{
+	Red,
+	Blue,
+	Neutral
+}

@@ -1,0 +1,4 @@
+public interface ILocalSession
+{
+	void RecheckMetaAchievements();
+}

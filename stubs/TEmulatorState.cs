@@ -1,0 +1,2 @@
+// Stand-in for the robot-programming emulator's run state.
+public enum TEmulatorState { stopped, running, paused, programming }

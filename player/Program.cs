@@ -14,20 +14,30 @@ public static class Program
 
 	public static void Main()
 	{
+		Start();
+		Print(EngineHost.Screen);
+		string line;
+		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+			Execute(line);
+	}
+
+	// Loads the main menu and runs its first frames: with a start point switch, the level is up after the second.
+	public static void Start()
+	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		EngineHost.Echo = false; // the log is printed by the "log" command
 		Scenes.Register();
 		EngineHost.LoadScene("MainMenu");
-		EngineHost.Frames(1);
-		Print(EngineHost.Screen);
-		string line;
-		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
-		{
-			var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (words.Length == 0) continue;
-			try { Run(words[0], words.Skip(1).ToList()); }
-			catch (Exception e) { Console.WriteLine("error: " + e.Message); }
-		}
+		EngineHost.Frames(2);
+	}
+
+	// One typed command.
+	public static void Execute(string line)
+	{
+		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return;
+		try { Run(words[0], words.Skip(1).ToList()); }
+		catch (Exception e) { Console.WriteLine("error: " + e.Message); }
 	}
 
 	static void Print(IEnumerable<string> lines)
@@ -93,7 +103,7 @@ public static class Program
 			}
 			case "mouse": EngineHost.SetMouse(F(args[0]), F(args[1])); break;
 			case "button": EngineHost.SetButton(int.Parse(args[0]), args[1] == "down"); break;
-			case "axis": EngineHost.SetAxis(args[0], F(args[1])); break;
+			case "axis": EngineHost.SetAxis(string.Join(" ", args.Take(args.Count - 1)), F(args[^1])); break;
 			case "place":
 			{
 				var robot = Robot();

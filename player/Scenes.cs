@@ -81,17 +81,18 @@ public static class Scenes
 		var level = LevelInfo.current ?? ProductInfo.current.levels[0];
 
 		// Ground: zone n is named "Zonen" on layer 8 (InputControllerLock reads the digit).
+		// Zone n's charge cube and pad stand in the zone before it (zone 1's in zone 1): a locked zone pushes the robot back.
 		for (int n = 1; n <= 5; n++)
 		{
-			float x = (n - 1) * 100;
+			float x = (n - 1) * 100, at = n == 1 ? 30 : x - 30;
 			var zone = Make("Zone" + n, null, x + 50, -0.5f, 0);
 			zone.layer = 8;
 			Box(zone, 100, 1, 100, false);
 
-			var cube = Make("ChargeCube " + n, null, x + 30, 0.5f, 10, typeof(Item_Charge));
+			var cube = Make("ChargeCube " + n, null, at, 0.5f, 10, typeof(Item_Charge));
 			cube.GetComponent<Item_Charge>().zone = n;
 			Box(cube, 1, 1, 1, true);
-			var pad = Make("ChargePad " + n, null, x + 50, 0.5f, 10, typeof(AudioSource), typeof(Pad_Charge));
+			var pad = Make("ChargePad " + n, null, at + 20, 0.5f, 10, typeof(AudioSource), typeof(Pad_Charge));
 			pad.GetComponent<Pad_Charge>().Zone = n;
 			pad.GetComponent<AudioSource>().clip = Clip("ChargePad");
 			Box(pad, 4, 2, 4, true);
@@ -111,7 +112,7 @@ public static class Scenes
 			bot.SetActive(false);
 			templates.Add(bot);
 		}
-		var brain = Make("BrainCube", null, 0, 0, 0, typeof(ChallengeManager), typeof(InputController), typeof(InputControllerLock));
+		var brain = Make("BrainCube", null, 0, 0, 0, typeof(ChallengeManager), typeof(InputControllerLock), typeof(InputController));
 		var cm = brain.GetComponent<ChallengeManager>();
 		cm.robotTemplates = templates.ToArray();
 		var input = brain.GetComponent<InputController>();

@@ -514,7 +514,7 @@ public class GameUI : MonoBehaviour
 			// style arrays. Both arrays need at least ZoneCount entries.
 			if(OperationResetGameLogic.CheckZoneUnlocked(q + 1) == true)
 			{
-				if(OperationResetGlobalVars._BlinkDashBoard && GetBlinker() && OperationResetGlobalVars._RecentlyUnlockedZone == q)
+				if(OperationResetGlobalVars._BlinkDashBoard && GetBlinker() && OperationResetGlobalVars._RecentlyUnlockedZone == q + 1)
 				{
 					GUI.Label(MapUI_Zone_Rects[q], GUIContent.none, NewStartLocMsgStyle);
 				}

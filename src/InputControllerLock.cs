@@ -51,6 +51,7 @@ public class InputControllerLock : MonoBehaviour {
 				delta = Vector3.zero;
 				lastPosition = robot.position;
                 wasMobile = false;				
+				inputController.enabled = false;
 			}
 			else if(OperationResetGameLogic.CheckZoneUnlocked(MyZone))
 			{

@@ -21,7 +21,7 @@ public class PDFGeneration : MonoBehaviour
 		XGraphics gfx = XGraphics.FromPdfPage(document.AddPage());
 		XFont font = new XFont("Arial", 14);
 		double y = 60;
-		gfx.DrawString("OPERATION RESET BADGES", new XFont("Arial", 20), XBrushes.Black, 50, y);
+		gfx.DrawString("BADGES", new XFont("Arial", 20), XBrushes.Black, 50, y);
 		foreach (Achievement badge in Session.current.GetAchievements().Where(a => a.passed && !a.name.Contains("Charge Delivery") && a.GetLevelTag() != "INTRO"))
 			gfx.DrawString(badge.name, font, XBrushes.Black, 50, y += 26);
 

@@ -24,6 +24,7 @@ public abstract class Game : IDisposable
 		RBC.bRBCAlreadyRun = false;
 		RobotInfo.current = new RobotInfo();
 		LevelInfo.current = null;
+		LevelInfo.TeamColor = AllianceColor.Red;
 		OperationResetGlobalVars._Music = OperationResetGlobalVars._FOG = OperationResetGlobalVars._ShowTutorial = OperationResetGlobalVars._ShowIntroVideo = true;
 		OperationResetGlobalVars._BlinkDashBoard = false;
 		OperationResetGlobalVars._RecentlyUnlockedZone = -1;

@@ -79,7 +79,7 @@ public static class EngineHost
 	public static void SetButton(int button, bool down)
 	{
 		Input.buttons[button] = down;
-		(down ? Input.buttonsDown : Input.buttonsUp)[button] = true;
+		Input.buttonsDown[button] = down;
 	}
 
 	public static void Seconds(float seconds) { Frames(Math.Max(1, (int)Math.Round(seconds / FrameTime))); }
@@ -111,7 +111,7 @@ public static class EngineHost
 			destroyQueue.RemoveAt(0);
 			DestroyNow(o);
 		}
-		Array.Clear(Input.buttonsDown, 0, 3); Array.Clear(Input.buttonsUp, 0, 3);
+		Array.Clear(Input.buttonsDown, 0, 3);
 		Input.keyDown = keyQueued = KeyCode.None;
 		if (pendingScene != null) LoadScene(pendingScene);
 	}

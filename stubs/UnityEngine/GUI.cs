@@ -30,7 +30,6 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Texture2D background;
-		public Color textColor = Color.white;
 	}
 
 	public class GUIStyle
@@ -38,7 +37,6 @@ namespace UnityEngine
 		public string name = "";
 		public GUIStyleState normal = new GUIStyleState();
 		public float fixedWidth, fixedHeight;
-		public static GUIStyle none { get { return new GUIStyle(); } }
 		public static implicit operator GUIStyle(string name) { return new GUIStyle { name = name }; }
 	}
 
@@ -191,6 +189,5 @@ namespace UnityEngine
 		public static Vector2 BeginScrollView(Vector2 scrollPosition) { return scrollPosition; }
 		public static void EndScrollView() { }
 		public static void FlexibleSpace() { }
-		public static void Space(float pixels) { }
 	}
 }

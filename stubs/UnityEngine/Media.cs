@@ -74,7 +74,6 @@ namespace UnityEngine
 		float endTime = -1;
 		public bool isPlaying { get { return endTime >= 0 && (loop || Time.time < endTime); } }
 		public void Play() { endTime = Time.time + duration; EngineHost.Played.Add("movie " + name); }
-		public void Pause() { endTime = -1; }
 		public void Stop() { endTime = -1; }
 	}
 
@@ -145,7 +144,6 @@ namespace UnityEngine
 		readonly List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
 		public float startWidth, endWidth;
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition(int index) { return positions[index]; }
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 	}
 

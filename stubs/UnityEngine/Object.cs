@@ -23,7 +23,6 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object o) { EngineHost.QueueDestroy(o); }
-		public static void Destroy(Object o, float delay) { EngineHost.QueueDestroy(o); }
 
 		public static Object Instantiate(Object original) { return EngineHost.Clone(original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -176,14 +175,10 @@ namespace UnityEngine
 		internal bool awakened, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { EngineHost.Coroutines.RemoveAll(c => c.owner == this); }
 		public void Invoke(string methodName, float time) { EngineHost.Invokes.Add(new EngineHost.Invocation { owner = this, method = methodName, time = Time.time + time }); }
 		public bool IsInvoking(string methodName) { return EngineHost.Invokes.Any(i => i.owner == this && i.method == methodName); }
 		public void CancelInvoke(string methodName) { EngineHost.Invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public void CancelInvoke() { EngineHost.Invokes.RemoveAll(i => i.owner == this); }
 	}
-
-	public enum Space { World, Self }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -208,9 +203,6 @@ namespace UnityEngine
 			}
 		}
 		internal void Attach(Transform p) { parentTransform = p; p.children.Add(this); }
-		public Transform root { get { return parent == null ? this : parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 position
@@ -224,11 +216,9 @@ namespace UnityEngine
 			set { localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -245,13 +235,10 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void Translate(Vector3 t, Space space = Space.Self) { position += space == Space.Self ? TransformDirection(t) : t; }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+		public void Translate(Vector3 t) { position += TransformDirection(t); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp) { if (worldPosition != position) rotation = Quaternion.LookRotation(worldPosition - position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 
 		public Transform Find(string name)
 		{

@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
 		public static string persistentDataPath { get { Directory.CreateDirectory(EngineHost.PersistentDataPath); return EngineHost.PersistentDataPath; } }
-		public static string loadedLevelName { get { return EngineHost.LoadedScene; } }
 		public static void LoadLevel(string name) { EngineHost.pendingScene = name; }
 		public static void OpenURL(string url)
 		{
@@ -35,13 +34,12 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-		internal static readonly bool[] buttons = new bool[3], buttonsDown = new bool[3], buttonsUp = new bool[3];
+		internal static readonly bool[] buttons = new bool[3], buttonsDown = new bool[3];
 		internal static KeyCode keyDown;
 		public static Vector3 mousePosition { get; internal set; }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0; }
 		public static bool GetMouseButton(int button) { return buttons[button]; }
 		public static bool GetMouseButtonDown(int button) { return buttonsDown[button]; }
-		public static bool GetMouseButtonUp(int button) { return buttonsUp[button]; }
 		public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && keyDown == key; }
 	}
 

@@ -49,6 +49,11 @@ public abstract class Game : IDisposable
 
 	protected static bool Shows(string text) { return EngineHost.Screen.Any(l => l.Contains(text)); }
 	protected static bool Logged(string text) { return EngineHost.Log.Any(l => l.Contains(text)); }
+	protected static void Give(params string[] slugs)
+	{
+		Session.current.SendAchievements(slugs.Select(s => new AchievementRef(s)).ToArray());
+	}
+
 	protected static bool Passed(string slug) { return Session.current.CheckAchievement(new AchievementRef(slug)); }
 	protected static GameObject Robot { get { return Object.FindObjectOfType<ChallengeManager>().currentRobot; } }
 

@@ -17,11 +17,6 @@ public class MenuTests : Game
 		Do("type #0 " + user, "type #1 pw", "click LOGIN");
 	}
 
-	static void Give(params string[] slugs)
-	{
-		Session.current.SendAchievements(slugs.Select(s => new AchievementRef(s)).ToArray());
-	}
-
 	// The built player in a process of its own, with switches on its command line.
 	string RunPlayer(string switches, string input)
 	{

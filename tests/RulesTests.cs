@@ -10,11 +10,6 @@ public class RulesTests : Game
 {
 	static List<string> Board { get { return OperationResetGlobalVars._MessageBoard; } }
 
-	static void Give(params string[] slugs)
-	{
-		Session.current.SendAchievements(slugs.Select(s => new AchievementRef(s)).ToArray());
-	}
-
 	[Fact]
 	public void CarriedCrystalsArePaddedIndicesDroppedOnce()
 	{

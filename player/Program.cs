@@ -118,7 +118,6 @@ public static class Program
 					at = target.transform.position;
 				}
 				robot.transform.position = at;
-				robot.rigidbody.position = at;
 				robot.rigidbody.velocity = Vector3.zero;
 				break;
 			}

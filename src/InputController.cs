@@ -14,4 +14,12 @@ public class InputController : MonoBehaviour
 		robot.rigidbody.velocity = robot.transform.forward * Input.GetAxis("Vertical") * speed;
 		robot.transform.Rotate(Vector3.up, Input.GetAxis("Horizontal") * turnSpeed * Time.fixedDeltaTime);
 	}
+
+	// The robot stops when the player's control is taken away; at unload the manager or robot may be gone.
+	void OnDisable()
+	{
+		ChallengeManager manager = GetComponent<ChallengeManager>();
+		if(manager && manager.currentRobot)
+			manager.currentRobot.rigidbody.velocity = Vector3.zero;
+	}
 }

@@ -85,6 +85,9 @@ public class LevelTests : Game
 		Assert.True(Robot.transform.position.x > 99.9f);
 		Do("program off", "seconds 0.5");
 		Assert.True(Robot.transform.position.x < 98);
+		var driven = Robot.transform.position;
+		Do("program on", "seconds 1");
+		Assert.Equal(driven, Robot.transform.position);
 	}
 
 	[Fact]

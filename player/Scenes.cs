@@ -164,7 +164,7 @@ public static class Scenes
 		var audio = Make("AudioManager", null, 0, 0, 0, typeof(AudioSource), typeof(AudioManager));
 		audio.GetComponent<AudioSource>().clip = Clip("Music", 60);
 		audio.GetComponent<AudioManager>().SoundBox = Enum.GetNames(typeof(AudioManager.MessageID)).Select(s => Clip(s)).ToArray();
-		var logic = Make("OperationResetGameLogic", null, 0, 0, 0, typeof(OperationResetGameLogic), typeof(OPRSTVoiceOverControl));
+		var logic = Make("OperationResetGameLogic", null, 0, 0, 0, typeof(OperationResetGameLogic), typeof(AudioSource), typeof(OPRSTVoiceOverControl));
 		logic.GetComponent<OperationResetGameLogic>().staticCamera = cam.GetComponent<MouseOrbitImproved>();
 		logic.GetComponent<OPRSTVoiceOverControl>().voiceovers = Clips("VoiceOver", 11);
 		var video = Make("VideoManager", null, 0, 0, 0, typeof(VideoManager)).GetComponent<VideoManager>();

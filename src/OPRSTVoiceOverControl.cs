@@ -15,7 +15,7 @@ public class OPRSTVoiceOverControl : MonoBehaviour {
 
     void Start()
     {
-        myAS = GameObject.Find("Camera").GetComponent<AudioSource>();
+        myAS = GetComponent<AudioSource>();
     }
 
     public void Play(MessageID mid)

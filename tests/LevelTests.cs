@@ -280,6 +280,14 @@ public class LevelTests : Game
 		OperationResetGlobalVars._Music = Options.enableSound = false;
 		Do("click DASHBOARD", "place ChargePad 1", "seconds 4.1");
 		Assert.Empty(EngineHost.Played);
+		// Voice-overs have a source of their own: neither the dashboard's fade nor the fuel pad's silences them.
+		OperationResetGlobalVars._Music = Options.enableSound = true;
+		Charge(2, 3, 4);
+		var voice = GameObject.Find("OperationResetGameLogic").GetComponent<AudioSource>();
+		Do("click GripperButtonStyle", "click DASHBOARD", "click DASHBOARD", "seconds 2.1", "tool on", "place Fuel 1", "frames 2");
+		Assert.True(Heard("sound VoiceOver7") && voice.isPlaying && voice.volume == 1 && source.volume == 0);
+		Do("place FuelPad", "frames 2", "tool off", "seconds 6.1");
+		Assert.True(Heard("sound VoiceOver10") && voice.isPlaying && voice.volume == 1);
 	}
 
 	[Fact]

@@ -32,7 +32,9 @@ public class AudioManager : MonoBehaviour {
         if (Options.enableSound){
             myAS.loop = loop;
             myAS.volume = volume;
-            myAS.PlayOneShot(SoundBox[(int)message]);
+            // PlayOneShot ignores loop, so a looping sound plays as the source's clip.
+            if (loop) { myAS.clip = SoundBox[(int)message]; myAS.Play(); }
+            else myAS.PlayOneShot(SoundBox[(int)message]);
         }
     }
 
@@ -41,7 +43,9 @@ public class AudioManager : MonoBehaviour {
         // The fade variant checks the music option, not enableSound.
         if (OperationResetGlobalVars._Music)
         {
-            myAS.PlayOneShot(SoundBox[(int)message]);
+            myAS.loop = loop;
+            if (loop) { myAS.clip = SoundBox[(int)message]; myAS.Play(); }
+            else myAS.PlayOneShot(SoundBox[(int)message]);
             StartCoroutine(FadeAudio(2.0f, Fade.In, volume));
         }
     }

@@ -231,9 +231,8 @@ public class GameUI : MonoBehaviour
 		
 		if(blnShowLiftSignal)
 		{
-			// The lift signal uses window id 106, the same id as the achievements window, so both
-			// must not be shown together if they need separate windows.
-			GUI.Window(106, LiftSignalWindowRect, DrawLiftSignaWindow, string.Empty , LiftSignalWindowStyle);
+			// The lift signal has a window id of its own, so it shows beside the achievements window.
+			GUI.Window(107, LiftSignalWindowRect, DrawLiftSignaWindow, string.Empty , LiftSignalWindowStyle);
 		}
 		
 		
@@ -651,6 +650,7 @@ public class GameUI : MonoBehaviour
 	void ShowGreenForSomeTime()
 	{
 		blnShowLiftSignal = false;
+		blnShowLiftGreenSignal = false;
 	}
 	
 	

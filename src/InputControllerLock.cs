@@ -39,10 +39,12 @@ public class InputControllerLock : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Expects robot to be set by OnRobotLoad before the first physics step.
+	/// Does nothing until OnRobotLoad has set robot.
 	/// </summary>
 	void FixedUpdate()
 	{
+		if(robot == null)
+			return;
 		//get the zone wherein the robot is current located.
 		MyZone = ZoneDetector();
 			if(RobotCControl.state == TEmulatorState.programming)

@@ -48,9 +48,8 @@ public class Pad_Fuel : RobotCollisionBehaviour
 	
 	void OnTriggerExit(Collider c)
 	{
-		// The tag was already changed to "Abandoned" on placement, so this check only passes for a
-		// different Grabbable object.
-		if(c.gameObject.tag.Equals ("Grabbable") && IsInvoking ("DoFuelDump"))
+		// Only the placed item leaving cancels; its tag was already changed to "Abandoned".
+		if(c.gameObject == fuelPlaced && IsInvoking ("DoFuelDump"))
 		{
 			Debug.Log ("fuel dump pad cancled");
 			fuelPlaced = null;
@@ -68,9 +67,8 @@ public class Pad_Fuel : RobotCollisionBehaviour
 		gamelogic.DisplayFuelPadMessage();
 		iTween.PunchScale (fuelPlaced,iTween.Hash("amount",punchamount,"time",time));
 		iTween.FadeTo(fuelPlaced,iTween.Hash("alpha",0,"time",2,"easetype",iTween.EaseType.linear,"onComplete","destroy"));
-		// This runs in the same call as the punch and fade tweens, so the object is removed before
-		// they can play.
-		Destroy(fuelPlaced);
+		// Removed once the 2 second fade has played.
+		Destroy(fuelPlaced, 2);
 		FuelIndexCollected = 0;
 		StartCoroutine(TurnONOFFEmit(false, 0.0f));
 		}	

@@ -128,8 +128,11 @@ public class LevelTests : Game
 		PlayLevel();
 		Charge(1, 2, 3, 4);
 		Do("click GripperButtonStyle");
-		Fuel(1);
-		Fuel(2);
+		// A barrel carried over the pad while another one counts down there does not cancel it.
+		Do("tool on", "place Fuel 1", "frames 2", "place FuelPad", "frames 2", "tool off", "frames 2", "tool on", "place Fuel 2", "frames 2",
+			"place FuelPad", "frames 2", "place 390 0.5 -20", "seconds 5.1");
+		Assert.True(Passed("RVW-ORST-1-FUEL-1"));
+		Do("place FuelPad", "frames 2", "tool off", "seconds 5.1");
 		Assert.True(Passed("RVW-ORST-1-FUEL-1") && Passed("RVW-ORST-1-FUEL-2") && Board("Fuel Barrels Delivered: 2"));
 		Assert.True(Heard("sound VoiceOver7") && Heard("sound VoiceOver10"));
 		Assert.Null(GameObject.Find("Fuel 1"));
@@ -159,11 +162,20 @@ public class LevelTests : Game
 		var ui = Find<GameUI>();
 		Do("place Lift Call Down", "seconds 3.1", "place LiftLoadedIndicator", "frames 2");
 		Assert.True(ui.blnShowLiftRedSignal && Robot.rigidbody.isKinematic);
+		// A popup shown with the signal is a window of its own.
+		var center = Find<MessageCenterOPRST>();
+		center.BroadCastMessage_OPRST(MessageCenterOPRST.MessageID.MSG_INDIVIDUAL_MSG, "Hold on");
+		Do("frames 1");
+		Assert.True(Shows("Hold on") && Shows("(LiftSignalButtonStyle)"));
 		Do("seconds 5.5");
 		Assert.Equal(10.5f, Robot.transform.position.y, 1);
 		Assert.True(Passed("RVW-ORST-1-LIFT-1"));
 		Do("seconds 3");
 		Assert.True(ui.blnShowLiftGreenSignal && !Robot.rigidbody.isKinematic);
+		// Green hides after 3 s; a later green shows it again.
+		Do("seconds 3");
+		center.BroadCastMessage_OPRST(MessageCenterOPRST.MessageID.MSG_LIFT_GREEN, string.Empty);
+		Assert.True(ui.blnShowLiftSignal);
 		Do("place Lift Call Up", "seconds 3.1", "place LiftLoadedIndicator", "frames 2");
 		Assert.Equal(SwitchCamera.eCamera.CustomView, Find<SwitchCamera>().currentCamera);
 		Do("seconds 5");
@@ -273,7 +285,7 @@ public class LevelTests : Game
 		Assert.True(Heard("sound VoiceOver6") && Heard("movie ChargeInstruction") && Heard("sound PLAY_SOUND_CHARGECUBE"));
 		var source = GameObject.Find("Camera").GetComponent<AudioSource>();
 		Do("seconds 3", "click DASHBOARD", "seconds 2.1");
-		Assert.True(Heard("sound PLAY_SOUND_DASHBOARLOOP") && source.volume > 0.09f);
+		Assert.True(Heard("sound PLAY_SOUND_DASHBOARLOOP") && source.volume > 0.09f && source.isPlaying);
 		Do("click DASHBOARD", "seconds 2.1");
 		Assert.True(!source.isPlaying && source.volume == 0);
 		EngineHost.Played.Clear();

@@ -17,6 +17,7 @@ public static class EngineHost
 	internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
 	internal static readonly List<Invocation> Invokes = new List<Invocation>();
 	static readonly List<Object> destroyQueue = new List<Object>();
+	static readonly List<Tuple<Object, float>> laterDestroys = new List<Tuple<Object, float>>();
 	static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 	static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 	static HashSet<Tuple<Collider, Collider>> contacts = new HashSet<Tuple<Collider, Collider>>();
@@ -65,7 +66,7 @@ public static class EngineHost
 	static void Clear()
 	{
 		foreach (var g in Objects.ToList()) DestroyNow(g);
-		Objects.Clear(); Coroutines.Clear(); Invokes.Clear(); destroyQueue.Clear(); contacts.Clear();
+		Objects.Clear(); Coroutines.Clear(); Invokes.Clear(); destroyQueue.Clear(); laterDestroys.Clear(); contacts.Clear();
 		pendingScene = null;
 	}
 
@@ -105,6 +106,8 @@ public static class EngineHost
 		RunCoroutines();
 		Each("LateUpdate");
 		RunGui();
+		foreach (var d in laterDestroys.Where(d => d.Item2 <= Time.time + 1e-4f).ToList())
+			if (laterDestroys.Remove(d)) QueueDestroy(d.Item1);
 		while (destroyQueue.Count > 0)
 		{
 			var o = destroyQueue[0];
@@ -194,6 +197,7 @@ public static class EngineHost
 	}
 
 	internal static void QueueDestroy(Object o) { if (o && !destroyQueue.Contains(o)) destroyQueue.Add(o); }
+	internal static void QueueDestroy(Object o, float time) { laterDestroys.Add(Tuple.Create(o, time)); }
 
 	static void DestroyNow(Object o)
 	{

@@ -66,6 +66,7 @@ namespace UnityEngine
 		internal static readonly List<string> lines = new List<string>();
 		internal static int indent;
 		static readonly Dictionary<string, int> seen = new Dictionary<string, int>();
+		static readonly HashSet<int> windows = new HashSet<int>();
 
 		internal static void BeginPass(Event e)
 		{
@@ -73,6 +74,7 @@ namespace UnityEngine
 			recording = e.type == EventType.Repaint;
 			if (recording) lines.Clear();
 			seen.Clear();
+			windows.Clear();
 		}
 
 		internal static void ResetState()
@@ -141,8 +143,10 @@ namespace UnityEngine
 		{
 			Record("texture <" + (image == null ? "" : image.name) + ">" + (matrix.rotation != 0 ? " rotated " + matrix.rotation.ToString("0.#") : ""));
 		}
+		// The engine keeps one window an id: a second window with an id already drawn in this pass is lost.
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
 		{
+			if (!windows.Add(id)) return clientRect;
 			Open("window " + id, style);
 			func(id);
 			Close();

@@ -87,8 +87,9 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1;
-		float endTime = -1;
-		public bool isPlaying { get { return endTime >= 0 && (loop || Time.time < endTime); } }
+		// The clip loops; one-shots don't.
+		float endTime = -1, shotEnd = -1;
+		public bool isPlaying { get { return endTime >= 0 && (loop || Time.time < endTime) || Time.time < shotEnd; } }
 		public void Play()
 		{
 			if (clip == null) return;
@@ -99,10 +100,10 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip shot, float volumeScale)
 		{
 			if (shot == null) return;
-			endTime = Math.Max(endTime, Time.time + shot.length);
+			shotEnd = Math.Max(shotEnd, Time.time + shot.length);
 			EngineHost.Played.Add("sound " + shot.name);
 		}
-		public void Stop() { endTime = -1; }
+		public void Stop() { endTime = shotEnd = -1; }
 	}
 
 	public class GUITexture : Behaviour

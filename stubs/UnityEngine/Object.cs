@@ -23,6 +23,7 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object o) { EngineHost.QueueDestroy(o); }
+		public static void Destroy(Object o, float t) { EngineHost.QueueDestroy(o, Time.time + t); }
 
 		public static Object Instantiate(Object original) { return EngineHost.Clone(original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

@@ -213,7 +213,7 @@ public class GPS_GridOverlay : MonoBehaviour {
                             // In the right half of the screen the tip is placed to the left of the
                             // cursor by its own width, which keeps it on screen.
                             tip.x = (posX <= (Screen.width / 2)) ? posX + mouseOffsetX: posX - tip.width;
-                            tip.y = (posY <= (Screen.height / 2)) ? posY - mouseOffsetY : posY + mouseOffsetY;
+                            tip.y = (posY <= (Screen.height / 2)) ? posY + mouseOffsetY : posY - mouseOffsetY;
                             
                             GUILayout.BeginArea(tip);
                             // The tooltip does not apply the world scale, so it matches the

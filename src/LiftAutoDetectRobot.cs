@@ -45,7 +45,9 @@ public class LiftAutoDetectRobot : RobotCollisionBehaviour {
 	
 	void OnTriggerExit (Collider c) 
 	{
-		
+		// Leaving restarts the wait.
+		if(CollisionExitIsRobot(c))
+			i = 0;
 	}
 	
 	void OnTriggerStay(Collider c)

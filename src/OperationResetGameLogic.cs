@@ -164,7 +164,7 @@ public class OperationResetGameLogic : MonoBehaviour
 		if(Zone > 0)
 		{
             Session.current.SetUserVariable("CubeCollected", Zone.ToString());
-			FindObjectOfType<MessageCenterOPRST>().BroadCastMessage_OPRST(MessageCenterOPRST.MessageID.MSG_DELIVER_CHARGE, Zone.ToString());
+			FindObjectOfType<MessageCenterOPRST>().BroadCastMessage_OPRST(MessageCenterOPRST.MessageID.MSG_DELIVER_CHARGE, string.Empty);
 		}
 		else
             Session.current.SetUserVariable("CubeCollected", null);

@@ -37,9 +37,8 @@ public class PlayIntroMovie : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		// OnGUI runs for several events per frame, so one Space press can send the achievement and
-		// call LoadLevel more than once.
-		if(GUI.Button (btnSkipRect, "Skip", BtnStyle) || Event.current.keyCode == KeyCode.Space)
+		// OnGUI runs for several events per frame, so Space counts on its key-down event only.
+		if(GUI.Button (btnSkipRect, "Skip", BtnStyle) || (Event.current.type == EventType.KeyDown && Event.current.keyCode == KeyCode.Space))
 		{
 		    Session.current.SendAchievements (new AchievementRef[] {
     			new AchievementRef("RVW-ORST-2-INTRO-1"),

@@ -68,6 +68,7 @@ public class RocketLaunch : MonoBehaviour
 
 	public void StopRocketLaunch()
 	{
+		CancelInvoke("FireTheRocket");
 		moveRocket = false;
 		trackRocket = false;
 		mySwitchCamera.currentCamera = SwitchCamera.eCamera.OverTheShoulder;

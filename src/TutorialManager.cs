@@ -51,8 +51,8 @@ public class TutorialManager : MonoBehaviour {
 		if(GUILayout.Button(string.Empty, CloseButton))
 		{
 			closeTutorial();
-			// Returns before the nested areas are opened, so only the outer BeginArea is open at
-			// this point.
+			// Returns before the nested areas are opened, so only the outer area is closed.
+			GUILayout.EndArea();
 			return;
 		}
 		

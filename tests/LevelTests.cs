@@ -101,8 +101,8 @@ public class LevelTests : Game
 		Assert.True(Shows("<ChargeBadge>") && Shows("pick one on the DASHBOARD map"));
 		Charge(2);
 		Assert.True(Passed("RVW-ORST-2-ZONE-2") && Passed("RVW-ORST-1-CHARGE-2") && Shows("Run the vacuum over crystals"));
-		Assert.Equal(new[] { "Picked Up the Charge Cube1", "Good Job! You have Unlocked SECTOR ONE",
-			"Picked Up the Charge Cube2", "Good Job! You have Unlocked SECTOR THREE" }, OperationResetGlobalVars._MessageBoard);
+		Assert.Equal(new[] { "Picked Up the Charge Cube", "Good Job! You have Unlocked SECTOR ONE",
+			"Picked Up the Charge Cube", "Good Job! You have Unlocked SECTOR THREE" }, OperationResetGlobalVars._MessageBoard);
 		Assert.Null(GameObject.Find("ChargeCube 2"));
 	}
 
@@ -189,9 +189,9 @@ public class LevelTests : Game
 	{
 		PlayLevel();
 		Do("place ChargeCube 1", "frames 2", "click MESSAGES");
-		Assert.True(Shows("Picked Up the Charge Cube1"));
+		Assert.True(Shows("Picked Up the Charge Cube"));
 		Do("place ChargePad 1", "seconds 4.1", "click DASHBOARD");
-		Assert.True(!Shows("(MapUI_Zone2)") && !Shows("Picked Up the Charge Cube1"));
+		Assert.True(!Shows("(MapUI_Zone2)") && !Shows("Picked Up the Charge Cube"));
 		var zone1 = new System.Collections.Generic.HashSet<string>();
 		for (int i = 0; i < 50; i++, Do("frames 1"))
 			zone1.UnionWith(EngineHost.Screen.Where(l => l.Contains("(MapUI_Zone1)") || l.Contains("(NewStartLocMsgStyle)")).Select(l => l.Trim()));

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Level jobs 11-26 (shared/JOBS.md), played through the player's typed commands.</summary>
+/// <summary>The level, played through the player's typed commands.</summary>
 public class LevelTests : Game
 {
 	static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }

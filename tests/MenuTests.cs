@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Main menu and intro jobs 1-10 (shared/JOBS.md), then the rules they rest on.</summary>
+/// <summary>The main menu and the intro, then the rules they rest on.</summary>
 public class MenuTests : Game
 {
 	static MainGUI Menu { get { return Object.FindObjectOfType<MainGUI>(); } }
@@ -44,14 +44,14 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void Job1_VersionAndCopyrightDrawn()
+	public void VersionAndCopyrightDrawn()
 	{
 		Assert.Contains("label \"" + ProductInfo.current.version + "\" (VersionStyle)", EngineHost.Screen);
 		Assert.True(Shows("label \"" + ProductInfo.current.copyright + "\""));
 	}
 
 	[Fact]
-	public void Job2_SignInRefusesEmptyFieldsThenSignsInAndOut()
+	public void SignInRefusesEmptyFieldsThenSignsInAndOut()
 	{
 		Do("click LOGIN");
 		Assert.True(Shows("Please enter your user name."));
@@ -68,7 +68,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void Job3_PlaySignedOutStartsGuestResetsGlobalsAndShowsIntro()
+	public void PlaySignedOutStartsGuestResetsGlobalsAndShowsIntro()
 	{
 		OperationResetGlobalVars._MessageBoard.Add("old");
 		OperationResetGlobalVars._BlinkDashBoard = true;
@@ -83,7 +83,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void Job4_RobotPickedIsTheOneTheLevelLoads()
+	public void RobotPickedIsTheOneTheLevelLoads()
 	{
 		Do("click ROBOT");
 		Assert.True(Shows("toggle \"MAMMAL BOT\" (robotButtonStyle) on"));
@@ -95,7 +95,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void Job5_MediaPlaysAndStopsVideoOpensPdfsAndWeb()
+	public void MediaPlaysAndStopsVideoOpensPdfsAndWeb()
 	{
 		var sound = Menu.GetComponent<AudioSource>();
 		Do("click MEDIA", "click VIDEO");
@@ -115,7 +115,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void Job6_BadgesOnlySignedInAndCreatePdfWritesIt()
+	public void BadgesOnlySignedInAndCreatePdfWritesIt()
 	{
 		Do("click BADGES");
 		Assert.True(Shows("button \"BADGES\" (BtnStyle) disabled"));
@@ -131,7 +131,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void Job7_OptionsTogglesQualityCreditsAndIntroOffPlaysLevel()
+	public void OptionsTogglesQualityCreditsAndIntroOffPlaysLevel()
 	{
 		Do("click OPTIONS", "click SOUND", "click MUSIC", "click FOG", "click TUTORIALS", "click INTRO VIDEO");
 		Assert.False(Options.enableSound || OperationResetGlobalVars._Music || OperationResetGlobalVars._FOG
@@ -154,7 +154,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void Job8_NewerListedVersionOffersDownload()
+	public void NewerListedVersionOffersDownload()
 	{
 		WithDownloads("1.2.0", () =>
 		{
@@ -167,7 +167,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void Job9_StartPointSwitchLoadsLevelThereWithAllBadges()
+	public void StartPointSwitchLoadsLevelThereWithAllBadges()
 	{
 		string o = RunPlayer("operationreset zone21 buggybot", "screen\npose\nquit\n");
 		Assert.Contains("Buggy Bot at (118, 0.5, -20) rotation (0, 0, 0) in OperationResetRedux-Latest", o);
@@ -180,7 +180,7 @@ public class MenuTests : Game
 	[InlineData("seconds 2.5")]
 	[InlineData("click Skip")]
 	[InlineData("key Space")]
-	public void Job10_IntroEndsOrIsSkippedIntoLevelWithBadge(string end)
+	public void IntroEndsOrIsSkippedIntoLevelWithBadge(string end)
 	{
 		Do("click PLAY", "frames 1");
 		Assert.Contains("movie Intro", EngineHost.Played);

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Logic = OperationResetGameLogic;
 
-/// <summary>The rules the level jobs rest on: game logic, sessions and the message board.</summary>
+/// <summary>The rules the level rests on: game logic, sessions and the message board.</summary>
 public class RulesTests : Game
 {
 	static List<string> Board { get { return OperationResetGlobalVars._MessageBoard; } }

@@ -139,14 +139,10 @@ public class GPS_Device : MonoBehaviour
 	/// </summary>
 	private Int32 ConvertFloatToInt(float fValue, int multiplier)
 	{
-		Int32 response = 0;
 		// these values will be converted to Int32 
 		// then multipled by some factor to keep the 
 		// value from losing too much resolution.
-	 	
-		response = (Int32)Mathf.Round(fValue * multiplier);
-		
-		return response;
+		return (Int32)Mathf.Round(fValue * multiplier);
 	}
 
     private int GetSystemTime()

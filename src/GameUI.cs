@@ -486,8 +486,7 @@ public class GameUI : MonoBehaviour
 		scrollPosition = GUILayout.BeginScrollView(scrollPosition);
                 GUILayout.BeginVertical();
                     
-					// The scroll view is closed before the vertical group it opened around. This
-					// is left as it stands.
+					// The scroll view is closed before the vertical group it opened around.
 					foreach(string MSG in OperationResetGlobalVars._MessageBoard)
                     {
                         GUILayout.Label(MSG, skin.label);
@@ -572,15 +571,15 @@ public class GameUI : MonoBehaviour
 			// The reset value -1 draws none.
 			if(AchievementIndx == 0) 
 			{
-				GUILayout.Label(Achievements[AchievementIndx] as Texture2D);
+				GUILayout.Label(Achievements[AchievementIndx]);
 			}
 			if(AchievementIndx == 1)
 			{
-				GUILayout.Label(Achievements[AchievementIndx] as Texture2D);
+				GUILayout.Label(Achievements[AchievementIndx]);
 			}
 			if(AchievementIndx == 2)
 			{
-				GUILayout.Label(Achievements[AchievementIndx] as Texture2D);
+				GUILayout.Label(Achievements[AchievementIndx]);
 			}
 		GUILayout.EndVertical();
 		

@@ -23,7 +23,7 @@ public class InputControllerLock : MonoBehaviour {
 		ChallengeManager manager = FindObjectOfType(typeof(ChallengeManager)) as ChallengeManager;
 		// Subscribing first and then checking currentRobot handles a robot that loads either
 		// before or after this Start runs.
-		manager.RobotLoaded += new System.Action<Transform>(OnRobotLoad);
+		manager.RobotLoaded += OnRobotLoad;
 		
 		if(manager.currentRobot)
 		{

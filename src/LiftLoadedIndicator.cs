@@ -139,7 +139,7 @@ public float boostLengthSeconds = 1.0f;
 		{
 			currentRobot.GetComponent<RobotControl>().turnOffPhysics();
 			if(!pickTarget)
-			currentRobot.transform.position = new Vector3(targetTransform.position.x, targetTransform.position.y, targetTransform.position.z);
+			currentRobot.transform.position = targetTransform.position;
 		}
 		// Restores physics once the lift has stopped, and sends green three seconds later, only
 		// once per red signal.

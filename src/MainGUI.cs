@@ -115,7 +115,7 @@ public class MainGUI : MonoBehaviour {
 
 					// Only the first entry is compared, so the list is taken as newest first; an
 					// empty list would throw here.
-					this.updateVersion = downloads[0].version.ToString();
+					this.updateVersion = downloads[0].version;
 
 					// The button shows only when the listed version is newer than the running one.
 					if(downloads[0].version.CompareTo(ProductInfo.current.version) > 0){
@@ -330,7 +330,7 @@ public class MainGUI : MonoBehaviour {
         // Only passed achievements are listed, minus charge deliveries and the intro.
         this._AchievementsToShow = Session.current.GetAchievements().Where(ach =>
 		                                      ach.passed
-											  && !ach.name.ToString().Contains("Charge Delivery") //remove Charge Delveries
+											  && !ach.name.Contains("Charge Delivery") //remove Charge Delveries
                                               && ach.GetLevelTag() != "INTRO" //remove Intro
                                              ).ToList();
     }

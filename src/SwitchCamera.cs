@@ -68,7 +68,7 @@ public class SwitchCamera : MonoBehaviour
 		this.robot = robot.GetComponent<RobotControl>();
 		MouseOrbitScript.Target = robot;
 		SpringFollowCameraScript.Target = robot;
-		SetCameraOffsets((Vector3)RobotInfo.current.levelsettings.camera.cameraoffset,(Vector3)RobotInfo.current.levelsettings.camera.lookoffset);
+		SetCameraOffsets(RobotInfo.current.levelsettings.camera.cameraoffset,RobotInfo.current.levelsettings.camera.lookoffset);
 		SpringFollowCameraScript.ResetPosition();
 	}
 

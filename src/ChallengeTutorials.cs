@@ -18,7 +18,7 @@ public class TutorialContent
     /// </summary>
     public UnityEngine.Object GetTheData()
     {
-        string CompleteFileName = "Tutorial/Contents/" + FileName; 
+        string CompleteFileName = VirtualWorldTutorials._ContentPath + FileName; 
         switch(FileType)
         {
             case "Texture2D": return Resources.Load<Texture2D>(CompleteFileName); 

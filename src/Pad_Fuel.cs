@@ -11,7 +11,7 @@ public class Pad_Fuel : RobotCollisionBehaviour
 	private GameObject fuelPlaced;
 	
 	private float time = 0.5f;
-	private Vector3 vect = new Vector3(0.0009f,0.0009f,0.0009f);
+	private Vector3 shakeAmount = new Vector3(0.0009f,0.0009f,0.0009f);
 	private Vector3 punchamount = new Vector3(0.01f, 0.02f, 0.0006f);
 	private AudioManager myAudioManager;
 
@@ -31,7 +31,7 @@ public class Pad_Fuel : RobotCollisionBehaviour
 		if(c.gameObject.tag.Equals ("Grabbable") && !IsInvoking ("DoFuelDump") && !gamelogic.IsCarryingFuel)
 		{
 			fuelPlaced = c.gameObject;
-			iTween.ShakeScale(fuelPlaced,iTween.Hash("amount",vect,"time",time));
+			iTween.ShakeScale(fuelPlaced,iTween.Hash("amount",shakeAmount,"time",time));
 			FuelIndexCollected = c.gameObject.GetComponent<Fuel_Item>().FuelIndex;
 			StartCoroutine(TurnONOFFEmit(true, 0.0f));
 			

@@ -116,22 +116,22 @@ public class LineMesh
 		{
 			for (int i = 0; i < line.Count(); i++)
 			{
-				var pos2 = line.ElementAt(i);
+				var point = line.ElementAt(i);
 				// Any exception skips that point, so counts can fall short and the mismatch
 				// warnings below report it.
 				try
 				{
-					var forward = camera.ViewportPointToRay(camera.WorldToViewportPoint(pos2)).direction;
+					var forward = camera.ViewportPointToRay(camera.WorldToViewportPoint(point)).direction;
 					Vector3 tangent;
 					// The first point needs a next point, so a single-point line throws here and
 					// is skipped.
 					if (i == 0)
 					{
-						tangent = line.ElementAt(i + 1) - pos2;
+						tangent = line.ElementAt(i + 1) - point;
 					}
 					else if (i == line.Count() - 1)
 					{
-						tangent = pos2 - line.ElementAt(i - 1);
+						tangent = point - line.ElementAt(i - 1);
 					}
 					else
 					{
@@ -145,11 +145,11 @@ public class LineMesh
 
 					normal *= lineWidth;
 
-					vertices[vertexIndex] = pos2 + normal;
+					vertices[vertexIndex] = point + normal;
 					texCoords[vertexIndex] = new Vector2((float)i / (line.Count() - 1), 1);
 					vertexIndex++;
 
-					vertices[vertexIndex] = pos2 - normal;
+					vertices[vertexIndex] = point - normal;
 					texCoords[vertexIndex] = new Vector2((float)i / (line.Count() - 1), 0);
 					vertexIndex++;
 
